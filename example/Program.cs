@@ -59,14 +59,14 @@ public static class Program {
 	public static void Step() {
 		Time.time += Time.deltaTime;
 		Send("FixedUpdate");
-		var player = GameObject.Find("Player");
-		var ball = GameObject.Find("Ball");
+		var player = (player)GameObject.Find("Player").GetComponent("player");
+		var ball = (ball)GameObject.Find("Ball").GetComponent("ball");
 		foreach (var o in GameObject.scene.ToArray()) {
-			if (o != player && Near(o, player)) {
-				((player)player.GetComponent("player")).OnControllerColliderHit(new ControllerColliderHit { gameObject = o });
+			if (o != player.gameObject && Near(o, player.gameObject)) {
+				player.OnControllerColliderHit(new ControllerColliderHit { gameObject = o });
 			}
-			if (o != ball && Near(o, ball)) {
-				((ball)ball.GetComponent("ball")).OnCollisionEnter(new Collision { gameObject = o });
+			if (o != ball.gameObject && Near(o, ball.gameObject)) {
+				ball.OnCollisionEnter(new Collision { gameObject = o });
 			}
 		}
 		Send("Update");
