@@ -15,12 +15,11 @@ public class ball : MonoBehaviour {
 	
 
 	public void Update() {
-		var ball = this;
 		dynamic main = GameObject.Find("Main").GetComponent("main");
 		if (dead) {
 			respawn -= Time.deltaTime;
 			if (respawn < 0) {
-				ball.Respawn();
+				Respawn();
 			}
 		}
 		if (transform.position.y >= (main.waterLevel - 0.3F)) {
@@ -28,7 +27,7 @@ public class ball : MonoBehaviour {
 			oxygen = Mathf.Min(1.0F, oxygen);
 		} else {
 			if (oxygen < 0 && !dead) {
-				ball.Die();
+				Die();
 			} else {
 				oxygen -= Time.deltaTime * drownSpeed;
 			}

@@ -19,14 +19,12 @@ public class camera : MonoBehaviour {
         rot.x = Mathf.Min(80, rot.x);
         rot.x = Mathf.Max(-80, rot.x);
 
-		var dist = distance;
         transform.localRotation = Quaternion.Euler(rot);
-		transform.position = target.transform.position + transform.TransformDirection(new Vector3(0,0,-1)) * dist;
+		transform.position = target.transform.position + transform.TransformDirection(new Vector3(0,0,-1)) * distance;
 
         if (transform.position.y < minAltitude) {
-            float oldAlt = minAltitude;
             Vector3 v = transform.position;
-            v.y = oldAlt;
+            v.y = minAltitude;
             transform.position = v;
             transform.LookAt(target.transform.position);
         }

@@ -11,8 +11,7 @@ public class hovercraft : MonoBehaviour {
 	public void FixedUpdate() {
         if (!dead)
         {
-            var force = accelForce;
-            rigidbody.AddForce(transform.TransformDirection(new Vector3(0, 0, 1)) * force * Input.GetAxis("Vertical"));
+            rigidbody.AddForce(transform.TransformDirection(new Vector3(0, 0, 1)) * accelForce * Input.GetAxis("Vertical"));
             rigidbody.AddTorque(Vector3.up * torque * Input.GetAxis("Horizontal"));
         }
 	}

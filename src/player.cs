@@ -24,12 +24,10 @@ public class player : MonoBehaviour {
 	private Vector3 velocity = new Vector3(0,0,0);
 
 	public void Start() {
-		var player = this;
-		player.Respawn();
+		Respawn();
 	}
 
 	public void FixedUpdate() {
-		var player = this;
 		var mover = (CharacterController)GetComponent("CharacterController");
 		dynamic main = GameObject.Find("Main").GetComponent("main");
 		var camera = GameObject.Find("MainCamera").transform;
@@ -37,7 +35,7 @@ public class player : MonoBehaviour {
 		if (dead) {
 			respawn -= Time.deltaTime;
 			if (respawn < 0) {
-				player.Respawn();
+				Respawn();
 			}
 		}
 		
@@ -46,7 +44,7 @@ public class player : MonoBehaviour {
 			oxygen = Mathf.Min(1.0F, oxygen);
 		} else {
 			if (oxygen < 0 && !dead) {
-				player.Die();
+				Die();
 			} else {
 				oxygen -= Time.deltaTime * drownSpeed;
 			}
