@@ -82,7 +82,7 @@ public class player : MonoBehaviour {
         
         if (direction.magnitude > 0.1f) {
             // Dealing with bad angles
-            var newOrientation = 57.2957795f * Mathf.Atan2(direction.x, direction.z);
+            var newOrientation = Mathf.Rad2Deg * Mathf.Atan2(direction.x, direction.z);
             if (orientation - newOrientation >= 180f) { newOrientation += 360f; }
             if (newOrientation - orientation >= 180f) { newOrientation -= 360f; }
             orientation = newOrientation * rotateSpeed + orientation * (1f - rotateSpeed);

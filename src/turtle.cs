@@ -27,7 +27,7 @@ public class turtle : MonoBehaviour {
         rigidbody.MovePosition(position);
         if (diff.magnitude > 0.001f) {
             var diffNorm = diff.normalized;
-            var newOrientation = 57.2957795f * Mathf.Atan2(diffNorm.x, diffNorm.z);
+            var newOrientation = Mathf.Rad2Deg * Mathf.Atan2(diffNorm.x, diffNorm.z);
             if (orientation - newOrientation >= 180f) { newOrientation += 360f; }
             if (newOrientation - orientation >= 180f) { newOrientation -= 360f; }
             orientation = newOrientation * rotateSpeed + orientation * (1f - rotateSpeed);

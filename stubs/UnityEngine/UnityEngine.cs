@@ -38,6 +38,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float Rad2Deg = 57.2957795F;
 		public static float Min(float a, float b) => MathF.Min(a, b);
 		public static float Max(float a, float b) => MathF.Max(a, b);
 		public static float Sin(float f) => MathF.Sin(f);
