@@ -3,9 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job, each through the start's level and frame step. Time, Input and the scene are static: the tests of this one class run one at a time.
-public class JobTests {
-	public JobTests() {
+// The game scripts at work in the start's level, run through its frame step. Time, Input and the scene are static: the tests of this one class run one at a time.
+public class ScriptTests {
+	public ScriptTests() {
 		Program.Build();
 	}
 
